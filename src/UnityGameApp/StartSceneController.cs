@@ -1,0 +1,45 @@
+namespace UnityGameApp
+{
+    using Assets.Scripts.Common;
+    using UnityEngine;
+
+	public class StartSceneController : SceneController
+	{
+		public StartSceneController()
+		{
+		}
+
+		private void Awake()
+		{
+		}
+
+        private void Start()
+        {
+        }
+
+		private void Update()
+		{
+			if (Input.GetKey(KeyCode.Home))
+			{				
+			}
+
+			if (Input.GetKey(KeyCode.Escape))
+			{
+			}
+
+			// Only the Menu key quits; Home and Escape do nothing on this screen.
+			if (Input.GetKey(KeyCode.Menu))
+			{                
+                Application.Quit();
+			}
+		}
+
+		public override void onLeft()
+		{			
+		}
+
+		public override void onRight()
+		{			
+		}
+	}
+}
