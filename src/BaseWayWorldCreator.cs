@@ -508,6 +508,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
                 coinsPosition.x = xcord;
                 GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefCoin, coinsPosition, Quaternion.identity);
                 blockController.AddChild(go);
+                this._points += isGold ? 2 : 1;
             }
         }
     }

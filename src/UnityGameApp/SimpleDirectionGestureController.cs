@@ -35,10 +35,8 @@ namespace UnityGameApp
 					Vector2 touchEnd = myTouch.position;
 					float x = touchEnd.x - this.touchOrigin.x;
 					float y = touchEnd.y - this.touchOrigin.y;
-					// Clears the origin before moveDirection is computed, so moveDirection uses x
-					// = -1 and differs from x; only x and y hold the true swipe offset.
-					this.touchOrigin.x = -1;
 					var moveDirection = touchEnd - this.touchOrigin;
+					this.touchOrigin.x = -1;
 
 					// Swipes shorter than minMovement (150 pixels by default) fire no event.
 					if (moveDirection.magnitude < this.minMovement)

@@ -2,6 +2,7 @@ namespace UnityGameApp
 {
     using Assets.Scripts.Common;
     using UnityEngine;
+    using UnityEngine.SceneManagement;
 
 	public class StartSceneController : SceneController
 	{
@@ -32,6 +33,12 @@ namespace UnityGameApp
 			{                
                 Application.Quit();
 			}
+		}
+
+		public void SettingsButtonClick()
+		{
+			SoundManagerController.instance.PlaySound(Sounds.Click);
+			SceneManager.LoadScene("Settings");
 		}
 
 		public override void onLeft()

@@ -83,9 +83,14 @@ namespace UnityGameApp
                     }
                 }
 
-                // The Ended phase of any finger clears the state, not only the tracked finger.
+                // The Ended phase of any finger clears the state, not only the tracked finger; a
+                // touch that ends without a swipe is a tap.
                 if (touch.phase == TouchPhase.Ended)
                 {
+                    if (hasSwiped == false)
+                    {
+                        MessageTarget.ForEach(t => t.SendMessage(Events.OnTap, SendMessageOptions.DontRequireReceiver));
+                    }
                     startTouch = new Touch();
                     hasSwiped = false;
                 }

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Common
+{
+	public enum PlayerTypes
+	{
+		Type1,
+		Type2,
+		Type3
+	}
+}
