@@ -57,7 +57,7 @@ public class Commands
                 Touch(numbers[0], numbers[1], TouchPhase.Ended);
                 break;
             case "click":
-                Button button = UI<Button>().FirstOrDefault(b => b.name == words[1] && b.interactable);
+                Button button = Active<Button>().FirstOrDefault(b => b.name == words[1] && b.interactable);
                 if (button == null)
                 {
                     this.output.WriteLine("no button to click: " + words[1]);
@@ -70,8 +70,8 @@ public class Commands
                 break;
             case "set":
                 string value = string.Join(" ", words.Skip(2));
-                UI<InputField>().Where(f => f.name == words[1]).ToList().ForEach(f => f.text = value);
-                UI<Dropdown>().Where(d => d.name == words[1]).ToList().ForEach(d => d.value = d.options.FindIndex(o => o.text == value));
+                Active<InputField>().Where(f => f.name == words[1]).ToList().ForEach(f => f.text = value);
+                Active<Dropdown>().Where(d => d.name == words[1]).ToList().ForEach(d => d.value = d.options.FindIndex(o => o.text == value));
                 break;
             case "trigger":
                 this.Contact(words[1], target => target.GetComponent<Collider>(), "OnTriggerEnter");
@@ -101,7 +101,7 @@ public class Commands
         Input.touches = new Touch[0];
     }
 
-    private static IEnumerable<T> UI<T>() => Engine.SceneObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null);
+    private static IEnumerable<T> Active<T>() => Engine.SceneObjects().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null);
 
     private static GameObject Player() => GameObject.FindGameObjectsWithTag(ItemTags.Player).FirstOrDefault();
 
@@ -145,28 +145,33 @@ public class Commands
             this.output.WriteLine("camera at " + camera.transform.position);
         }
 
+        foreach (MaterialController glow in Active<MaterialController>())
+        {
+            this.output.WriteLine("material " + glow.Material.name + " red " + glow.Material.color.r.ToString("F2", CultureInfo.InvariantCulture));
+        }
+
         Score score = GameManager.instance.Score;
         GameSettings settings = GameManager.instance.Settings;
         this.output.WriteLine("state " + GameManager.instance.State + ", level " + score.Level + ", points " + score.Points + " of " + score.CurrentLevelMaxPoint + ", lives " + score.Lives);
         this.output.WriteLine("settings name " + settings.PlayerName + ", " + settings.SoundMode + ", " + settings.PlayerType + ", " + settings.ControlType + ", " + settings.Difficulty
             + ", last level " + settings.LastLevel + ", high score " + settings.HighScore);
-        foreach (Text text in UI<Text>().Where(t => t.transform.parent == null || t.transform.parent.GetComponent<Button>() == null))
+        foreach (Text text in Active<Text>().Where(t => t.transform.parent == null || t.transform.parent.GetComponent<Button>() == null))
         {
             this.output.WriteLine("text " + text.name + ": " + text.text);
         }
 
-        foreach (InputField field in UI<InputField>())
+        foreach (InputField field in Active<InputField>())
         {
             this.output.WriteLine("field " + field.name + ": " + field.text);
         }
 
-        foreach (Dropdown dropdown in UI<Dropdown>())
+        foreach (Dropdown dropdown in Active<Dropdown>())
         {
             this.output.WriteLine("dropdown " + dropdown.name + ": " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "#" + dropdown.value)
                 + " of " + string.Join("/", dropdown.options.Select(o => o.text)));
         }
 
-        foreach (Button button in UI<Button>())
+        foreach (Button button in Active<Button>())
         {
             PlayerTypeButtonScript type = button.GetComponent<PlayerTypeButtonScript>();
             Text label = button.GetComponentInChildren<Text>();
