@@ -77,8 +77,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject gameObject => this;
-
         public bool activeSelf { get; private set; } = true;
 
         public bool activeInHierarchy => this.activeSelf && (this.transform.parent == null || this.transform.parent.gameObject.activeInHierarchy);
@@ -167,8 +165,6 @@ namespace UnityEngine
 
         public Transform root => this.parent == null ? this : this.parent.root;
 
-        public int childCount => this.children.Count;
-
         public Vector3 position
         {
             get => this.parent == null ? this.localPosition : this.parent.position + this.parent.rotation * this.localPosition;
@@ -190,8 +186,6 @@ namespace UnityEngine
         public Vector3 right => this.rotation * Vector3.right;
 
         public Vector3 up => this.rotation * Vector3.up;
-
-        public Transform GetChild(int index) => this.children[index];
 
         /// <summary>
         /// Rotates about an axis given in the object's own space.

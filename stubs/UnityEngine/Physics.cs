@@ -5,14 +5,11 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Impulse
     }
 
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezeRotation = 112
     }
 
@@ -69,21 +66,9 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    this.velocity = this.velocity + force * (Time.fixedDeltaTime / this.mass);
-                    break;
-                case ForceMode.Acceleration:
-                    this.velocity = this.velocity + force * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Impulse:
-                    this.velocity = this.velocity + force / this.mass;
-                    break;
-                default:
-                    this.velocity = this.velocity + force;
-                    break;
-            }
+            // A force acts over one fixed step; an impulse at once.
+            float step = mode == ForceMode.Force ? Time.fixedDeltaTime : 1f;
+            this.velocity = this.velocity + force * (step / this.mass);
         }
 
         /// <summary>
