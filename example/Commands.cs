@@ -71,7 +71,7 @@ public class Commands
             case "set":
                 string value = string.Join(" ", words.Skip(2));
                 Active<InputField>().Where(f => f.name == words[1]).ToList().ForEach(f => f.text = value);
-                Active<Dropdown>().Where(d => d.name == words[1]).ToList().ForEach(d => d.value = d.options.FindIndex(o => o.text == value));
+                Active<Dropdown>().Where(d => d.name == words[1] && d.options.Any(o => o.text == value)).ToList().ForEach(d => d.value = d.options.FindIndex(o => o.text == value));
                 break;
             case "trigger":
                 this.Contact(words[1], target => target.GetComponent<Collider>(), "OnTriggerEnter");

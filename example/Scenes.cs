@@ -84,9 +84,9 @@ public static class Scenes
         Transform canvas = Obj("Canvas").transform;
         SelectLevelSceneController controller = canvas.gameObject.AddComponent<SelectLevelSceneController>();
         controller.LevelPanelPrefab = Prefab("LevelPanel");
-        controller.LevelPanelPrefab.AddComponent<GroupButtonsController>().Buttons = Enumerable.Range(0, 5)
-            .Select(i => Button(controller.LevelPanelPrefab.transform, "LevelButton" + i, null)).ToList();
-        controller.LevelPanelPrefab.GetComponent<GroupButtonsController>().Buttons.ForEach(b => Text(b.transform, "Text"));
+        GroupButtonsController group = controller.LevelPanelPrefab.AddComponent<GroupButtonsController>();
+        group.Buttons = Enumerable.Range(0, 5).Select(i => Button(controller.LevelPanelPrefab.transform, "LevelButton" + i, null)).ToList();
+        group.Buttons.ForEach(b => Text(b.transform, "Text"));
         Button(canvas, "UpButton", controller.UpLevelsClickButton);
         Button(canvas, "DownButton", controller.DownLevelClickButton);
     }
