@@ -413,21 +413,21 @@ public class BaseWayWorldCreator : MonoBehaviour {
         switch (_direction)
         {
             case Direction.Forward:
-            case Direction.LeftToForward:
-            case Direction.RightToForward:
+            case Direction.ForwardToLeft:
+            case Direction.ForwardToRight:
             case Direction.ForwardUp:
                 // The finish sits 7.4 units further along the last direction of travel, more than
                 // a normal step.
                 _position.z += 7.4f;
                 rotateAngle = 0;
                 break;
-            case Direction.ForwardToLeft:
+            case Direction.LeftToForward:
             case Direction.LeftHorizontal:
             case Direction.LeftUp:
                 rotateAngle = -90;
                 _position.x -= 7.4f;
                 break;
-            case Direction.ForwardToRight:
+            case Direction.RightToForward:
             case Direction.RightHorizontal:
             case Direction.RightUp:
                 rotateAngle = 90;

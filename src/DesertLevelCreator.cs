@@ -34,8 +34,8 @@ public class DesertLevelCreator : BaseWorldCreator
 
 	private void CreateCactus(Vector3 position)
 	{
-		// The integer Range excludes its upper bound, so the last land prefab is never chosen.
-		int cactusIndex = UnityEngine.Random.Range(0, this.LandPrefabs.Count - 1);
+		// The integer Range excludes its upper bound, so any land prefab may be chosen.
+		int cactusIndex = UnityEngine.Random.Range(0, this.LandPrefabs.Count);
 		float randomCactusScaleSize = 1;
         GameObject go = (GameObject)GameObject.Instantiate(this.LandPrefabs[cactusIndex], position, Quaternion.identity);
         // Scale is fixed at 1, so every cactus keeps its prefab size.

@@ -29,6 +29,10 @@ public class RoadLevelTests : Play
         Assert.Contains(cactuses, c => c.transform.position.x >= 2);
         Assert.Equal(Enumerable.Range(0, 12).Select(i => 10 + 7.5f * i), Tagged("EnemyItem").Select(b => b.transform.position.z).OrderBy(z => z));
         Assert.Equal(102, Tagged("Finish").Single().transform.position.z);
+
+        GameManager.instance.Score.Level = 2;
+        this.Run("load Desert", "frames 1");
+        Assert.Equal(Z("GoldCoin").Length * 2 + Z("SilverCoin").Length, GameManager.instance.Score.CurrentLevelMaxPoint);
     }
 
     [Fact]
@@ -80,6 +84,10 @@ public class RoadLevelTests : Play
         Assert.True(CrossPlatformInputManager.GetButtonDown("Jump"));
         Engine.Frame();
         Assert.True(CrossPlatformInputManager.GetButtonUp("Jump"));
+
+        CrossPlatformInputManager.SetButtonDown("Crouch");
+        Engine.Frame();
+        Assert.True(CrossPlatformInputManager.GetButtonUp("Crouch"));
     }
 
     [Fact]

@@ -67,14 +67,16 @@ public class ScreenTests : Play
         this.Run("load Settings", "frames 1", "swipe 500 500 600 520");
         Assert.Equal("Settings", Engine.ActiveScene);
 
-        this.Run("swipe 600 500 300 500");
+        this.Run("set NameField Ann", "swipe 600 500 300 500");
         Assert.Equal("Game", Engine.ActiveScene);
+        Assert.Equal("Ann", new GameSettings().PlayerName);
 
         this.Run("load Settings", "frames 1", "swipe 300 500 600 500");
         Assert.Equal("SelectLevel", Engine.ActiveScene);
 
-        this.Run("load Settings", "frames 1", "swipe 500 300 500 600");
+        this.Run("load Settings", "frames 1", "set NameField Bob", "swipe 500 300 500 600");
         Assert.True(Application.quitRequested);
+        Assert.Equal("Bob", new GameSettings().PlayerName);
     }
 
     [Fact]

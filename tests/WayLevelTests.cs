@@ -34,6 +34,16 @@ public class WayLevelTests : Play
         Assert.True(points > 0);
         Assert.Equal(points, Score.CurrentLevelMaxPoint);
         Assert.Equal("Road0", Named("Forward_0").transform.FindChild("RoadQuard").GetComponent<Renderer>().material.name);
+
+        for (int seed = 0; seed < 10; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            this.Run("load Game");
+            GameObject last = Pieces.Single(p => p.name.EndsWith("_29"));
+            Vector3 finish = last.transform.position + 7.4f * last.GetComponent<BlockController>().Direction.GetForward();
+            Assert.Equal(finish.x, Named("Finish").transform.position.x, 3);
+            Assert.Equal(finish.z, Named("Finish").transform.position.z, 3);
+        }
     }
 
     [Fact]
@@ -95,6 +105,9 @@ public class WayLevelTests : Play
         this.Run("trigger SilverPointItem");
         Assert.Equal(3, Score.Points);
         Assert.Equal(new[] { "Jump", "Slide", "Coins", "Coins" }, SoundManagerController.instance.GetComponent<AudioSource>().played.Select(c => c.name));
+
+        this.Run("frames 60", "swipe 600 500 300 500", "swipe 500 600 500 300", "frames 60");
+        Assert.False((bool)Player.GetComponent<Animator>().parameters["Slide"]);
     }
 
     [Fact]

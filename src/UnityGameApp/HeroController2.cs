@@ -60,7 +60,7 @@ namespace UnityGameApp
 
         private float gravity = 10f;
         /// <summary>
-        /// A slide ends after more than 2 units of travel along world z from posZ.
+        /// A slide ends after more than 2 units of travel along world z from posZ or along x from posX.
         /// </summary>
         private float slideLimit = 2f;
         private float stepLimit = 0.4f;
@@ -119,7 +119,7 @@ namespace UnityGameApp
 
             if (_slide && !_dead)
             {
-                if (Mathf.Abs(_transform.position.z - posZ) > slideLimit)
+                if (Mathf.Abs(_transform.position.z - posZ) > slideLimit || Mathf.Abs(_transform.position.x - posX) > slideLimit)
                 {
                     ScaleCapsuleForSlide(false);
                 }
@@ -159,6 +159,7 @@ namespace UnityGameApp
                 _characterController.center = _characterController.center / 3f;
                 // Start point for the slideLimit distance.
                 posZ = transform.position.z;
+                posX = transform.position.x;
                 _slide = true;
                 // Faster animation while sliding. UpdateAnimator resets it to 1 when airborne.
                 _animator.speed = 1.5f;

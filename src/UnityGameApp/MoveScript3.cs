@@ -14,10 +14,9 @@ namespace UnityGameApp
         private float distance;
         private bool hasSwiped;
 
-        private void FixedUpdate()
+        private void Update()
         {
-            // A Jump press raised by a swipe is released on the next fixed step that reads it as
-            // down.
+            // A Jump press raised by a swipe is released on the next frame that reads it as down.
             if (CrossPlatformInputManager.GetButtonDown("Jump"))
             {
                 CrossPlatformInputManager.SetButtonUp("Jump");
@@ -25,7 +24,7 @@ namespace UnityGameApp
 
             if (CrossPlatformInputManager.GetButtonDown("Crouch"))
             {
-                CrossPlatformInputManager.GetButtonUp("Crouch");
+                CrossPlatformInputManager.SetButtonUp("Crouch");
             }
 
             foreach (Touch touch in Input.touches)

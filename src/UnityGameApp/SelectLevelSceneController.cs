@@ -64,9 +64,8 @@ namespace UnityGameApp
 		{
 			SoundManagerController.instance.PlaySound(Sounds.Click);
 			this.currentNumber++;
-			// The group being replaced is only hidden, not destroyed, so each step up leaves
-			// another inactive panel under this object.
 			this.currentGroup.SetActive(false);
+			Destroy(this.currentGroup);
 			this.CreateGroupButons();
 		}
 
@@ -82,7 +81,6 @@ namespace UnityGameApp
 			SoundManagerController.instance.PlaySound(Sounds.Click);
 			this.currentNumber--;
 			this.currentGroup.SetActive(false);
-			// Stepping down destroys the old group, unlike stepping up.
 			Destroy(this.currentGroup);
 			this.CreateGroupButons();
 		}

@@ -73,7 +73,7 @@ namespace UnityGameApp
 
 		public override void onLeft()
 		{
-			base.PlayButtonClick();
+			this.PlayButtonClick();
 		}
 
 		public override void onRight()
@@ -83,7 +83,7 @@ namespace UnityGameApp
 
 		public override void onUp()
 		{
-			base.ExitButtonClick();
+			this.ExitButtonClick();
 		}		
 
 		public void SelectLevelButtonClick()

@@ -38,7 +38,7 @@ namespace UnityGameApp
         private float minDistance = 100f;
         private bool hasSwiped;
 
-        private void FixedUpdate()
+        private void Update()
         {
             foreach (Touch touch in Input.touches)
             {

@@ -94,6 +94,14 @@ namespace Assets.Scripts.World
 			for (int i = 1; i < maxZ; i += 2)
 			{
 				GameObject.Instantiate(coin, new Vector3(x, y, i + 0.5f), coin.transform.rotation);
+                if (isGold)
+                {
+                    goldCount++;
+                }
+                else
+                {
+                    silverCount++;
+                }
 
 				// Every eleventh coin switches the lane and type: gold at x 0.7, silver at -0.7;
 				// the first stretch is gold in the centre.
@@ -116,14 +124,6 @@ namespace Assets.Scripts.World
 				}
 
 				count++;
-                if (isGold)
-                {
-                    goldCount++;
-                }
-                else
-                {
-                    silverCount++;
-                }
 			}
 
             // Gold counts 2 points and silver 1, matching the coins laid above.

@@ -22,7 +22,7 @@ namespace Assets.Scripts.World
 	public static class DirectionExtensions
 	{
 		/// <summary>
-		/// The world direction a piece faces, grouped as BaseWayWorldCreator.Finish groups them.
+		/// The world direction a piece leads the runner on: for a turn, the way out of it.
 		/// </summary>
 		public static Vector3 GetForward(this Direction direction)
 		{
