@@ -39,6 +39,8 @@ public abstract class Play : IDisposable
 
     protected static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
 
+    protected static GameObject Player => Tagged("Player").Single();
+
     protected static GameObject Named(string name) => Engine.SceneObjects().First(go => go.name == name && go.activeInHierarchy);
 
     protected static T Find<T>() => Engine.SceneObjects().Select(go => go.GetComponent<T>()).First(c => c != null);

@@ -6,8 +6,6 @@ using Xunit;
 
 public class RoadLevelTests : Play
 {
-    private static GameObject Player => Tagged("Player").Single();
-
     private static Rigidbody Body => Player.GetComponent<Rigidbody>();
 
     private static float[] Z(string name) => Engine.SceneObjects().Where(go => go.name == name + "(Clone)").Select(go => go.transform.position.z).ToArray();

@@ -9,8 +9,6 @@ public class WayLevelTests : Play
 {
     private static GameObject[] Pieces => Engine.SceneObjects().Where(go => go.GetComponent<BlockController>() != null && go.name != "Finish").ToArray();
 
-    private static GameObject Player => Tagged(ItemTags.Player).Single();
-
     private static Score Score => GameManager.instance.Score;
 
     private void Difficulty(Difficulties difficulty)

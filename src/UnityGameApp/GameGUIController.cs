@@ -3,7 +3,6 @@ namespace UnityGameApp
 	using System.Linq;
 	using Assets.Scripts.Common;
 	using UnityEngine;
-	using UnityEngine.SceneManagement;
 	using UnityEngine.UI;
 
 	/// <summary>
@@ -87,14 +86,13 @@ namespace UnityGameApp
 		/// </summary>
 		public void SkipButtonClick()
 		{
-			SoundManagerController.instance.PlaySound(Sounds.Click);
 			Score score = GameManager.instance.Score;
 			GameSettings settings = GameManager.instance.Settings;
 			score.Level++;
 			settings.LastLevel = Mathf.Max(settings.LastLevel, score.Level);
 			settings.HighScore = Mathf.Max(settings.HighScore, score.Points);
 			settings.SaveSettings();
-			SceneManager.LoadScene("Game");
+			this.PlayButtonClick();
 		}
 	}
 }
