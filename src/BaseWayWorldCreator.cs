@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Common;
 using Assets.Scripts.World;
 using UnityEngine;
 using UnityGameApp;
@@ -91,11 +92,11 @@ public class BaseWayWorldCreator : MonoBehaviour {
         try
         {
             int playerType = (int)GameManager.instance.Settings.PlayerType;
-            UnityEngine.Object.Instantiate((UnityEngine.Object)this.PlayerPrefabs[playerType], new Vector3(0f, 0f, 0f), this.PlayerPrefabs[playerType].transform.rotation);
+            UnityEngine.Object.Instantiate(this.PlayerPrefabs[playerType], new Vector3(0f, 0f, 0f), this.PlayerPrefabs[playerType].transform.rotation);
         }
         catch (Exception)
         {
-            UnityEngine.Object.Instantiate((UnityEngine.Object)this.PlayerPrefabs[0], new Vector3(0f, 0f, 0f), this.PlayerPrefabs[0].transform.rotation);
+            UnityEngine.Object.Instantiate(this.PlayerPrefabs[0], new Vector3(0f, 0f, 0f), this.PlayerPrefabs[0].transform.rotation);
         }
     }
 
@@ -175,7 +176,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void Forward(int i)
     {
         this._position.z = this._position.z + this.stepZ;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("Forward_{0}", i);
         BlockController component = gameObject.GetComponent<BlockController>();
         component.Direction = this._direction;
@@ -216,7 +217,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void ForwardUp(int i)
     {
         this._position.z = this._position.z + this.stepZ;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("ForwardUp_{0}", i);
         BlockController component = gameObject.GetComponent<BlockController>();
         component.Direction = this._direction;        
@@ -229,7 +230,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void LeftUp(int i)
     {
         this._position.x = this._position.x - this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("LeftUp_{0}", i);
         gameObject.transform.Rotate(Vector3.up, -90f);
         BlockController component = gameObject.GetComponent<BlockController>();
@@ -243,7 +244,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void RightUp(int i)
     {
         this._position.x = this._position.x + this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.UpPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("RightUp_{0}", i);
         gameObject.transform.Rotate(Vector3.up, 90f);
         BlockController component = gameObject.GetComponent<BlockController>();
@@ -256,7 +257,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
 	private void ForwardToLeft(int i)
 	{
 		this._position.z = this._position.z + this.stepZ;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
+		GameObject gameObject = UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
 		gameObject.name = string.Format("ForwardToLeft_{0}", i);
 		// The turn prefab is rotated to face left; the position still steps along z because the
 		// turn starts from forward travel.
@@ -285,7 +286,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
 	private void ForwardToRight(int i)
 	{
 		this._position.z = this._position.z + this.stepZ;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
+		GameObject gameObject = UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
 		gameObject.name = string.Format("ForwardToRight_{0}", i);
 		BlockController component = gameObject.GetComponent<BlockController>();
 		component.Direction = this._direction;
@@ -312,7 +313,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void LeftToForward(int i)
     {
         this._position.x = this._position.x - this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("LeftToForward_{0}", i);
         BlockController component = gameObject.GetComponent<BlockController>();
         component.Direction = this._direction;
@@ -336,7 +337,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void RightToForward(int i)
     {
         this._position.x = this._position.x + this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.TurnPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("RightToForward_{0}", i);
         BlockController component = gameObject.GetComponent<BlockController>();
         component.Direction = this._direction;
@@ -358,7 +359,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void LeftHorizontal(int i)
     {
         this._position.x = this._position.x - this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("LeftHorizontal_{0}", i);
         gameObject.transform.Rotate(Vector3.up, -90f);
         BlockController component = gameObject.GetComponent<BlockController>();
@@ -384,7 +385,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
     private void RightHorizontal(int i)
     {
         this._position.x = this._position.x + this.stepX;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
+        GameObject gameObject = UnityEngine.Object.Instantiate(this.ForwardPrefab, this._position, Quaternion.identity);
         gameObject.name = string.Format("RightHorizontal_{0}", i);
         gameObject.transform.Rotate(Vector3.up, 90f);
         BlockController component = gameObject.GetComponent<BlockController>();
@@ -437,7 +438,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
                 break;
         }
 
-        var fin = (GameObject)UnityEngine.Object.Instantiate(this.FinishPrefab, this._position, Quaternion.identity);
+        var fin = UnityEngine.Object.Instantiate(this.FinishPrefab, this._position, Quaternion.identity);
         var blockController = fin.GetComponent<BlockController>();
         blockController.Direction = _direction;
         fin.name = "Finish";
@@ -488,7 +489,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
             for (float zcord = _position.z - 1.2f; zcord < _position.z + 1.2f; zcord++ )
 			{
                 coinsPosition.z = zcord;
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefCoin, coinsPosition, Quaternion.identity);
+                GameObject go = UnityEngine.Object.Instantiate(prefCoin, coinsPosition, Quaternion.identity);
                 blockController.AddChild(go);
                 if (isGold)
                 {
@@ -506,7 +507,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
             for (float xcord = _position.x - 1.2f; xcord < _position.x + 1.2f; xcord++)
             {
                 coinsPosition.x = xcord;
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefCoin, coinsPosition, Quaternion.identity);
+                GameObject go = UnityEngine.Object.Instantiate(prefCoin, coinsPosition, Quaternion.identity);
                 blockController.AddChild(go);
                 this._points += isGold ? 2 : 1;
             }
@@ -515,8 +516,8 @@ public class BaseWayWorldCreator : MonoBehaviour {
 
     private void CreateBox(int i, BlockController blockController)
     {
-        // Difficulty 0 places no obstacles.
-        if ((int)GameManager.instance.Settings.Difficulty == 0)
+        // Easy places no obstacles.
+        if (GameManager.instance.Settings.Difficulty == Difficulties.Easy)
         {
             return;
         }
@@ -576,7 +577,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
         }
 
         // initialization
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(this.BarriersPrefab[randomBox], position, this.BarriersPrefab[randomBox].transform.rotation);        
+        GameObject go = UnityEngine.Object.Instantiate(this.BarriersPrefab[randomBox], position, this.BarriersPrefab[randomBox].transform.rotation);        
         blockController.AddChild(go);
     }
 }

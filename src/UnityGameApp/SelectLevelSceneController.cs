@@ -29,7 +29,7 @@ namespace UnityGameApp
 		{
 			// Each group is a fresh panel instance parented to this controller; the panel's own
 			// controller learns which group to show through Number.
-			this.currentGroup = GameObject.Instantiate(this.LevelPanelPrefab) as GameObject;
+			this.currentGroup = GameObject.Instantiate(this.LevelPanelPrefab);
 			this.currentGroup.transform.SetParent(this.transform, false);
 			this.currentGroup.transform.localScale = new Vector3(1f, 1f, 1f);
 
