@@ -5,10 +5,6 @@ using UnityEngine;
 
 public class DesertLevelCreator : BaseWorldCreator
 {
-	public DesertLevelCreator()
-	{
-	}
-
 	protected override void CreateLandscape()
 	{
 		this.CreateCactuses();

@@ -12,10 +12,6 @@ namespace UnityGameApp
 
 		private GameObject currentGroup;
 
-		public SelectLevelSceneController()
-		{
-		}
-
 		private void Awake()
 		{
 		}

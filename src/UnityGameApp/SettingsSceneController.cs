@@ -32,10 +32,6 @@ namespace UnityGameApp
 
 		private PlayerTypeButtonScript _typeButton3Script;
 
-		public SettingsSceneController()
-		{
-		}
-
 		private void Start()
 		{
 			GameSettings settings = GameManager.instance.Settings;

@@ -6,10 +6,6 @@ namespace UnityGameApp
 
 	public class StartSceneController : SceneController
 	{
-		public StartSceneController()
-		{
-		}
-
 		private void Awake()
 		{
 		}
