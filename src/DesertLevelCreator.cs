@@ -32,10 +32,10 @@ public class DesertLevelCreator : BaseWorldCreator
 	{
 		// The integer Range excludes its upper bound, so any land prefab may be chosen.
 		int cactusIndex = UnityEngine.Random.Range(0, this.LandPrefabs.Count);
-		float randomCactusScaleSize = 1;
+		float cactusScaleSize = 1;
         GameObject go = GameObject.Instantiate(this.LandPrefabs[cactusIndex], position, Quaternion.identity);
         // Scale is fixed at 1, so every cactus keeps its prefab size.
-        go.transform.localScale = new Vector3(randomCactusScaleSize, randomCactusScaleSize, randomCactusScaleSize);
+        go.transform.localScale = new Vector3(cactusScaleSize, cactusScaleSize, cactusScaleSize);
         go.AddComponent<RoadBlockController>();
 	}
 

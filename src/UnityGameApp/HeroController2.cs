@@ -381,19 +381,19 @@ namespace UnityGameApp
             // Once the state is not Running, every move method returns early.
             GameManager.instance.State = GameState.EndLevel;
 
-            Vector3 position1 = new Vector3(_characterController.transform.position.x, _transform.position.y + 0.5f, _characterController.transform.position.z);
+            Vector3 effectPosition = new Vector3(_characterController.transform.position.x, _transform.position.y + 0.5f, _characterController.transform.position.z);
             if (FinishEffect != null)
             {
-                GameObject effect = Instantiate(FinishEffect, position1, Quaternion.identity);
+                GameObject effect = Instantiate(FinishEffect, effectPosition, Quaternion.identity);
                 effect.transform.rotation = new Quaternion(90, 0, 0, 0);
                 effect.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             }
 
             _animator.SetBool(AnimatorParameters.Dance, true);
             // Level modulo 10 picks one of ten dance variants. For example, level 23 gives 3.
-            int x = GameManager.instance.Score.Level % 10;
+            int danceType = GameManager.instance.Score.Level % 10;
 
-            _animator.SetFloat(AnimatorParameters.DanceType, x);
+            _animator.SetFloat(AnimatorParameters.DanceType, danceType);
             _gameGuiController.ShowSkipButton();
         }
 

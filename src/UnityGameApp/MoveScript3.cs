@@ -40,25 +40,25 @@ namespace UnityGameApp
                     float deltaX = initialTouch.position.x - touch.position.x;
                     float deltaY = initialTouch.position.y - touch.position.y;
                     distance = Mathf.Sqrt((deltaX * deltaX) + (deltaY * deltaY));
-                    bool easyDragX = Mathf.Abs(deltaX) > Mathf.Abs(deltaY);
+                    bool horizontalSwipe = Mathf.Abs(deltaX) > Mathf.Abs(deltaY);
 
                     // Straight-line travel must pass 100 pixels. For example, deltaX -80 and
                     // deltaY 70 give about 106. The larger absolute delta picks the axis.
                     if (distance > 100)
                     {
-                        if (easyDragX && deltaX > 0)
+                        if (horizontalSwipe && deltaX > 0)
                         {
                             CrossPlatformInputManager.SetAxis("Horizontal", -1f);
                         }
-                        else if (easyDragX && deltaX <= 0)
+                        else if (horizontalSwipe && deltaX <= 0)
                         {
                             CrossPlatformInputManager.SetAxis("Horizontal", 1f);
                         }
-                        else if ((easyDragX == false) && deltaY > 0)
+                        else if ((horizontalSwipe == false) && deltaY > 0)
                         {
                             CrossPlatformInputManager.SetButtonDown("Space");
                         }
-                        else if ((easyDragX == false) && deltaY <= 0)
+                        else if ((horizontalSwipe == false) && deltaY <= 0)
                         {
                             CrossPlatformInputManager.SetButtonDown("Jump");
                         }

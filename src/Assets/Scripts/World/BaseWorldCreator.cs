@@ -66,14 +66,14 @@ namespace Assets.Scripts.World
 		{
 			// Three extra lives fall in separate bands: 10 up to a third of maxZ, half to two
 			// thirds, and the last sixth.
-			float firstZ = UnityEngine.Random.Range(10f, this.maxZ / 6 * 2);
-			this.CreateLiveItem(firstZ);
+			float liveItemZ = UnityEngine.Random.Range(10f, this.maxZ / 6 * 2);
+			this.CreateLiveItem(liveItemZ);
 
-			firstZ = UnityEngine.Random.Range(this.maxZ / 6 * 3, this.maxZ / 6 * 4);
-			this.CreateLiveItem(firstZ);
+			liveItemZ = UnityEngine.Random.Range(this.maxZ / 6 * 3, this.maxZ / 6 * 4);
+			this.CreateLiveItem(liveItemZ);
 
-			firstZ = UnityEngine.Random.Range(this.maxZ / 6 * 5, this.maxZ);
-			this.CreateLiveItem(firstZ);
+			liveItemZ = UnityEngine.Random.Range(this.maxZ / 6 * 5, this.maxZ);
+			this.CreateLiveItem(liveItemZ);
 		}
 
 		private void CreateLiveItem(float z)
