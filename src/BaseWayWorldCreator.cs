@@ -187,7 +187,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
         int num = GetRandom(2);
         // Forces a change of direction once more than six straight pieces have been placed in a
         // row.
-        if (num == 0 || this.countForward > 6)
+        if (num == 0 || this.countForward > FORWARD_MAX)
         {
             this.countForward = 0;
             num = GetRandom(3);
@@ -370,7 +370,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
         this.CreateBox(i, component);
         int num = GetRandom(2);
         // Turns back to forward after more than six sideways pieces at most.
-        if (num == 1 || this.countHorizontal > 6)
+        if (num == 1 || this.countHorizontal > HORIZONTAL_MAX)
         {
             this._direction = Direction.LeftToForward;
             this.countHorizontal = 0;
@@ -396,7 +396,7 @@ public class BaseWayWorldCreator : MonoBehaviour {
         this.CreateBox(i, component);
         
         int num = GetRandom(2);
-        if (num == 1 || this.countHorizontal > 6)
+        if (num == 1 || this.countHorizontal > HORIZONTAL_MAX)
         {
             this._direction = Direction.RightToForward;
             this.countHorizontal = 0;
